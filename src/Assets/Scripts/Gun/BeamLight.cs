@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BeamLight : MonoBehaviour {
+
+    public void Trigger()
+    {
+
+    }
+}

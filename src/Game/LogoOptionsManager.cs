@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LogoOptionsManager : MonoBehaviour {
+
+	void Start () 
+	{
+	
+	}
+}
