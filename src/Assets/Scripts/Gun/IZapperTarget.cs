@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IZapperTarget
+{
+    void Hit(RaycastHit hit);
+}
