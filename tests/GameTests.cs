@@ -47,7 +47,7 @@ public class GameTests
 
     static void Shoot(DuckManager duck, bool head = true) => Scene.Fire(head ? duck.transform.GetChild(0).position : duck.transform.position);
 
-    static void ShootAirAndGround() => Scene.Fire(new Vector3(0, 10, 5));
+    static void Miss() => Scene.Fire(new Vector3(0, 10, 5));
 
     // Shoots every duck of the round, or none, and waits for the next round or the game's end.
     static void PlayRound(bool shoot)
@@ -149,7 +149,7 @@ public class GameTests
         Assert.Equal((100, 2), (Game.score, Game.bullets));
         Shoot(Ducks[1]);
         Assert.Equal((250, 1), (Game.score, Game.bullets));
-        ShootAirAndGround();
+        Miss();
         Assert.Equal(0, Game.bullets);
         Assert.InRange(Game.RoundRemainingTime, 1.9f, 2f);
         var gravityTarget = Object.FindObjectsOfType<GravityTarget>()[0];
@@ -207,8 +207,9 @@ public class GameTests
         Assert.Equal("Sky Happy", RenderSettings.skybox.name);
         Shoot(duck);
         Assert.Equal((0, false), (Game.score, duck.isShot));
-        Engine.Run(0.5f);
         var dog = AnimatorOf<DogTarget>("Dog Laughing(Clone)");
+        Assert.True(dog.transform.position.y < -3);
+        Engine.Run(0.5f);
         Assert.InRange(dog.transform.position.y, -0.2f, 0f);
         Scene.Fire(dog.transform.position + new Vector3(0, 0.15f, 0));
         Assert.True(dog.GetBool("Shot"));
