@@ -100,11 +100,12 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
         {
             hitInfo = new RaycastHit { distance = float.PositiveInfinity };
+            var way = direction.normalized;
             foreach (var collider in Engine.Components<Collider>().Where(c => c.enabled))
             {
-                var distance = collider.Cast(origin, direction.normalized);
+                var distance = collider.Cast(origin, way);
                 if (distance < hitInfo.distance)
-                    hitInfo = new RaycastHit { collider = collider, distance = distance, point = origin + direction.normalized * distance };
+                    hitInfo = new RaycastHit { collider = collider, distance = distance, point = origin + way * distance };
             }
             return hitInfo.collider != null;
         }
