@@ -139,6 +139,12 @@ public class GameTests
         }
         Assert.True((duck.transform.position - start).magnitude > 0.1f);
         Assert.Contains("kwek", Sounds);
+
+        // On a faster level a duck that bounces off a bound keeps its speed multiplier.
+        duck.speedMult = 5f;
+        bounds.maximumX = duck.transform.position.x - 1f;
+        Engine.Step();
+        Assert.InRange(duck.rb.velocity.x, -5f, -1.25f);
     }
 
     [Fact]

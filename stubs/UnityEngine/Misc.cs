@@ -130,7 +130,8 @@ namespace UnityEngine
         public static void DeleteAll()
         {
             prefs = new Dictionary<string, int>();
-            File.Delete(path);
+            if (File.Exists(path))
+                File.Delete(path);
         }
     }
 

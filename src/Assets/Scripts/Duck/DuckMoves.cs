@@ -79,25 +79,25 @@ public class DuckMoves : MonoBehaviour
 
             if (transform.position.x > maximumX)
             {
-                speedX = -Random.Range(minimumSpeedX, maximumSpeedX);
+                speedX = manager.speedMult * -Random.Range(minimumSpeedX, maximumSpeedX);
                 counterX = Random.Range(minimumCounter, maximumCounter);
             }
 
             if (transform.position.x < minimumX)
             {
-                speedX = Random.Range(minimumSpeedX, maximumSpeedX);
+                speedX = manager.speedMult * Random.Range(minimumSpeedX, maximumSpeedX);
                 counterX = Random.Range(minimumCounter, maximumCounter);
             }
 
             if (transform.position.y > maximumY)
             {
-                speedY = -Random.Range(minimumSpeedY, maximumSpeedY);
+                speedY = manager.speedMult * -Random.Range(minimumSpeedY, maximumSpeedY);
                 counterY = Random.Range(minimumCounter, maximumCounter);
             }
 
             if (transform.position.y < minimumY)
             {
-                speedY = Random.Range(minimumSpeedY, maximumSpeedY);
+                speedY = manager.speedMult * Random.Range(minimumSpeedY, maximumSpeedY);
                 counterY = Random.Range(minimumCounter, maximumCounter);
             }
 
@@ -115,13 +115,13 @@ public class DuckMoves : MonoBehaviour
 
             if (counterX <= 0)
             {
-                speedX = Random.Range(0, 2) == 0 ? -Random.Range(minimumSpeedX, maximumSpeedX) : Random.Range(minimumSpeedX, maximumSpeedX);
+                speedX = manager.speedMult * (Random.Range(0, 2) == 0 ? -Random.Range(minimumSpeedX, maximumSpeedX) : Random.Range(minimumSpeedX, maximumSpeedX));
                 counterX = Random.Range(minimumCounter, maximumCounter);
             }
 
             if (counterY <= 0)
             {
-                speedY = Random.Range(0, 2) == 0 ? -Random.Range(minimumSpeedY, maximumSpeedY) : Random.Range(minimumSpeedY, maximumSpeedY);
+                speedY = manager.speedMult * (Random.Range(0, 2) == 0 ? -Random.Range(minimumSpeedY, maximumSpeedY) : Random.Range(minimumSpeedY, maximumSpeedY));
                 counterY = Random.Range(minimumCounter, maximumCounter);
             }
 
