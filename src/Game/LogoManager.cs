@@ -29,7 +29,7 @@ public class LogoManager : MonoBehaviour {
 	{
 		if (gameObject != null && topScorePrefab != null)
 		{
-			var topScore = Instantiate (topScorePrefab, new Vector3 (0f, 0.34f, 2.49f), Quaternion.identity) as GameObject;
+			var topScore = Instantiate (topScorePrefab, new Vector3 (0f, 0.34f, 2.49f), Quaternion.identity);
 			topScore.transform.parent = this.transform;
 		}
 	}

@@ -6,7 +6,7 @@ public class ScoreDigitManager : MonoBehaviour {
 	private IScoreManager manager;
 	
 	public int Digit;
-	private int score = new int ();
+	private int score;
 	
 	public int Score
 	{
@@ -19,7 +19,7 @@ public class ScoreDigitManager : MonoBehaviour {
 			score = value;
 			
 			var divide = (int) Mathf.Pow (10, Digit);
-			var number = (int) (score / divide) % 10;
+			var number = (score / divide) % 10;
 			anim.SetInteger (NumberHash, number);
 		}
 	}
@@ -29,7 +29,7 @@ public class ScoreDigitManager : MonoBehaviour {
 	void Start ()
 	{
 		anim = GetComponent<Animator> ();
-		manager = (IScoreManager)transform.parent.GetComponent<IScoreManager> ();
+		manager = transform.parent.GetComponent<IScoreManager> ();
 	}
 	
 	void Update ()
