@@ -89,7 +89,7 @@ public class DuckManager : MonoBehaviour
                 OnShot(this, new DuckEventArgs(this));
             }
 
-            Invoke("Dead", 1.0f);
+            Invoke("Dead", deadDelay);
         }
     }
 
@@ -105,7 +105,7 @@ public class DuckManager : MonoBehaviour
                 OnHeadShot(this, new DuckEventArgs(this));
             }
 
-            Invoke("Dead", 1.0f);
+            Invoke("Dead", deadDelay);
         }
     }
 

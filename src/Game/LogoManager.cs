@@ -13,7 +13,7 @@ public class LogoManager : MonoBehaviour {
 		{
 			manager.OnNewGame += Manager_OnNewGame;
 		}
-		Invoke ("ShowTopScore", 1f);
+		Invoke ("ShowTopScore", topScoreDelay);
 	}
 	
 	void Manager_OnNewGame (object sender, GameEventArgs e) {
