@@ -17,15 +17,12 @@ public class DuckSpawn : MonoBehaviour
     public void Spawn(int count, float zAdded = 0f) {
         for (int i = 0; i < count; i++)
         {
-            float y = Y;
-
             float z = System.Math.Max(minimumZ, System.Math.Min(currentZ + zAdded, maximumZ));
-            float dzHalf = z - minimumZ;
-            float dgHalf = (float) System.Math.Round(UnityEngine.Random.Range(0f, dzHalf) * 2)/2f;
-            float gameManagerZ = minimumZ + dgHalf;
+            float dz = z - minimumZ;
+            float dzHalf = (float) System.Math.Round(UnityEngine.Random.Range(0f, dz) * 2)/2f;
 
-            float x = UnityEngine.Random.Range(minimumX - dgHalf, maximumX + dgHalf);
-            CreatePrefabAtPosition(new Vector3(x, y, gameManagerZ));
+            float x = UnityEngine.Random.Range(minimumX - dzHalf, maximumX + dzHalf);
+            CreatePrefabAtPosition(new Vector3(x, Y, minimumZ + dzHalf));
         }
     }
 
